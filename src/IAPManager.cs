@@ -1,0 +1,158 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Purchasing;
+
+public class IAPManager : MonoBehaviour, IStoreListener
+{
+	
+	private static IStoreController m_StoreController;
+	private static IExtensionProvider m_StoreExtensionProvider;
+
+	public string InAppPurchaseProductOneID;
+
+	public GameObject botonNoAds;
+	public GameObject adInfo;
+
+	public static IAPManager instance;
+
+	void Awake()
+	{
+		if (instance == null) 
+		{
+			instance = this;
+		}
+	}
+
+	void Start ()
+	{
+		if (m_StoreController == null) 
+		{
+			InitializePurchasing ();
+		}
+	}
+
+	public void InitializePurchasing ()
+	{	
+		if (IsInitialized ()) 
+		{
+			return; 
+		}
+
+		var builder = ConfigurationBuilder.Instance (StandardPurchasingModule.Instance ());
+		//COMPRA ID
+		builder.AddProduct (InAppPurchaseProductOneID, ProductType.NonConsumable);
+
+		UnityPurchasing.Initialize (this, builder);
+	}
+
+	private bool IsInitialized ()
+	{
+		return m_StoreController != null && m_StoreExtensionProvider != null;
+	}
+
+	public void BuyProductOne()
+	{
+		BuyProductID (InAppPurchaseProductOneID);
+	}
+
+	void BuyProductID(string productId)
+	{
+		if (IsInitialized ()) 
+		{
+			Product product = m_StoreController.products.WithID(productId);
+			if (product != null && product.availableToPurchase) 
+			{
+				Debug.Log (string.Format ("Purchasing product asychronously: '{0}'", product.definition.id));
+				m_StoreController.InitiatePurchase (product);
+			} 
+
+			else 
+			{
+				Debug.Log ("BuyProductID: FAIL. Not purchasing product, either is not found or is not available for purchase");
+			}
+		}
+		
+		else 
+		{
+			Debug.Log ("BuyProductID FAIL. Not initialized.");
+		}
+	}
+
+	public void RestorePurchases()
+	{
+		if (!IsInitialized ()) 
+		{
+			Debug.Log ("RestorePurchases FAIL. Not initialized.");
+			return;
+		}
+
+		if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXPlayer) 
+		{
+			Debug.Log ("RestorePurchases started ...");
+			
+			//EMPEZAR A RESTAURAR
+			var apple = m_StoreExtensionProvider.GetExtension<IAppleExtensions>();
+			apple.RestoreTransactions ((bool result) => 
+			                           {
+				Debug.Log ("RestorePurchases continuing: " + result + ". If no further messages, no purchases available to restore.");
+
+			}
+
+		    ); 
+		} 
+		
+		else 
+		{
+			Debug.Log ("RestorePurchases FAIL. Not supported on this platform. Current = " + Application.platform);
+		}
+	}
+	
+	public void OnInitialized (IStoreController controller, IExtensionProvider extensions)
+	{
+		Debug.Log ("OnInitialized: PASS");
+
+		m_StoreController = controller;
+		m_StoreExtensionProvider = extensions;
+	}
+	
+	public void OnInitializeFailed (InitializationFailureReason error)
+	{
+		Debug.Log ("OnInitializeFailed InitializationFailureReason:" + error);
+	}
+	
+	public PurchaseProcessingResult ProcessPurchase (PurchaseEventArgs args)
+	{
+		
+		if (string.Equals (args.purchasedProduct.definition.id, InAppPurchaseProductOneID, StringComparison.Ordinal)) 
+		{
+			//COMPRA
+			Debug.Log (string.Format ("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
+			BoughtProductOne ();	
+		} 
+
+		else 
+		{
+			Debug.Log (string.Format ("ProcessPurchase: FAIL. Unrecognized product: '{0}'", args.purchasedProduct.definition.id));
+		}
+
+		return PurchaseProcessingResult.Complete;
+	}
+	
+	public void OnPurchaseFailed (Product product, PurchaseFailureReason failureReason)
+	{
+		Debug.Log (string.Format ("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}", product.definition.storeSpecificId, failureReason));
+	}
+
+	private void BoughtProductOne()
+	{
+		PlayerPrefs.SetInt("anuncios", 3);
+
+		botonNoAds.SetActive (false);
+
+		if (adInfo.activeSelf) 
+		{
+			adInfo.SetActive(false);
+		}
+	}
+}

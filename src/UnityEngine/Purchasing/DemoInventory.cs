@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.Purchasing;
+
+namespace UnityEngine.Purchasing
+{
+	[AddComponentMenu("")]
+	public class DemoInventory : MonoBehaviour
+	{
+		public DemoInventory (){
+			
+		}
+
+		public void Fulfill(string productId)
+		{
+
+			switch (productId)
+			{
+			case "100.gold.coins":
+				Debug.Log ("You Got Money!");
+				break;
+			
+			default:
+				Debug.Log (string.Format ("Unrecognized productId \"{0}\"", productId));
+				break;
+			}
+		}
+
+	}
+}
