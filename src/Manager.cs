@@ -325,7 +325,7 @@ public class Manager : MonoBehaviour
 			
 			else 
 			{
-				PlayerPrefs.SetInt("rate", contadorRate++);
+				PlayerPrefs.SetInt("rate", ++contadorRate);
 			}
 		}
 	}

@@ -19,6 +19,7 @@ public abstract class Partida
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1;
 		Advertisement.resultado = ShowResult.Finished;
+		UnityEngine.Random.InitState(13);
 		Program.Iniciar();
 	}
 
@@ -30,6 +31,15 @@ public abstract class Partida
 		foreach (string comando in comandos)
 		{
 			Program.Ejecutar(comando);
+		}
+	}
+
+	//TOCA LA BOLA CUANDO BAJA, HASTA LOS TOQUES DADOS O PERDER
+	protected void Mantener(int toques)
+	{
+		while (ballTap.toques < toques && !ballTap.perdido)
+		{
+			Hacer(Program.bola.transform.position.y < -0.3f && Program.bola.GetComponent<Rigidbody>().velocity.y < 0 ? "tap" : "wait 0.02");
 		}
 	}
 

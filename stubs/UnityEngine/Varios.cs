@@ -18,6 +18,11 @@ namespace UnityEngine
 	{
 		private static System.Random aleatorio = new System.Random();
 
+		public static void InitState(int seed)
+		{
+			aleatorio = new System.Random(seed);
+		}
+
 		public static int Range(int min, int max)
 		{
 			return aleatorio.Next(min, max);
