@@ -208,9 +208,9 @@ public class Manager : MonoBehaviour
 		else if (haySonido == 1) 
 		{
 			botonSonido.GetComponent<Image>().color += new Color(0,0,0,0.5f);
-			HacerSonar(0);
 			PlayerPrefs.SetInt ("sonido", 0);
 			haySonido = 0;
+			HacerSonar(0);
 		}
 	}
 
