@@ -94,7 +94,7 @@ public class GeneradorCubos : MonoBehaviour
 			
 			else if (random == 2) 
 			{
-				GameObject nuevoCubo = Instantiate(prefabCubo, new Vector3(2.5f + random2 / 10f, 0.3f, 0),
+				GameObject nuevoCubo = Instantiate(prefabCubo, new Vector3(2.5f - random2 / 10f, 0.3f, 0),
 				                                   Quaternion.Euler(random * 4, random * 6, random * 8))as GameObject;
 				
 				nuevoCubo.GetComponent<Cube>().numeroModelo = 3;

@@ -444,10 +444,13 @@ public class Manager : MonoBehaviour
 	{
 		if (lerpear) 
 		{
-			contador += 0.005f;
+			if (material1 == materialFondo) 
+			{
+				contador += 0.005f;
+			}
 			material1.color = Color.Lerp (color1, color2, contador);
 			
-			if (contador >= 1) 
+			if (contador >= 1 && material1 == materialBola) 
 			{
 				contador = 0;
 				lerpear = false;

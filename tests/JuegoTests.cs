@@ -32,12 +32,12 @@ public class JuegoTests : Partida
 		Hacer("tap");
 		Mantener(20);
 		Ver("Level: 2");
-		Hacer("wait 2");
+		Hacer("wait 5");
 
 		Assert.Equal(1, Veces("sound: level up"));
 		Assert.Equal(1, Object.FindObjectOfType<GeneradorCubos>().numeroDeModelo);
-		Assert.Equal(manager.coloresFondo[2].r, manager.materialFondo.color.r, 0.01);
-		Assert.Equal(manager.coloresBloques[2].r, manager.materialBola.color.r, 0.01);
+		Assert.Equal(manager.coloresFondo[2].r, manager.materialFondo.color.r, 0.0001);
+		Assert.Equal(manager.coloresBloques[2].r, manager.materialBola.color.r, 0.0001);
 	}
 
 	[Fact]
@@ -48,7 +48,7 @@ public class JuegoTests : Partida
 		Cube lateral = Cubos().Single();
 		Assert.Equal(3, lateral.numeroModelo);
 		Mantener(60);
-		Assert.DoesNotContain(lateral, Cubos());
+		Assert.True(lateral.enSuelo);
 		Assert.Contains(Cubos(), c => c.numeroModelo == 1);
 		Mantener(80);
 
