@@ -54,7 +54,7 @@ public class GeneradorCubos : MonoBehaviour
 			random = Random.Range(-15, 15);
 			
 			GameObject nuevoCubo = Instantiate(prefabCubo, new Vector3(random / 10f, 2.5f, 0), 
-			                                   Quaternion.Euler(random * 4, random * 6, random * 8))as GameObject;
+			                                   Quaternion.Euler(random * 4, random * 6, random * 8));
 			
 			nuevoCubo.GetComponent<Cube>().numeroModelo = 1;
 			
@@ -66,7 +66,7 @@ public class GeneradorCubos : MonoBehaviour
 			random = Random.Range(-15, 15);
 			
 			GameObject nuevoCubo = Instantiate(prefabCubo, new Vector3(random / 10f, 2.5f, 0), 
-			                                   Quaternion.Euler(random * 4, random * 6, random * 8))as GameObject;
+			                                   Quaternion.Euler(random * 4, random * 6, random * 8));
 			
 			nuevoCubo.GetComponent<Cube>().numeroModelo = 1;
 			
@@ -87,7 +87,7 @@ public class GeneradorCubos : MonoBehaviour
 			if (random == 1) 
 			{
 				GameObject nuevoCubo = Instantiate(prefabCubo, new Vector3(-2.5f + random2 / 10f, 0.3f, 0),
-				                                   Quaternion.Euler(random * 4, random * 6, random * 8))as GameObject;
+				                                   Quaternion.Euler(random * 4, random * 6, random * 8));
 				
 				nuevoCubo.GetComponent<Cube>().numeroModelo = 2;
 			}
@@ -95,7 +95,7 @@ public class GeneradorCubos : MonoBehaviour
 			else if (random == 2) 
 			{
 				GameObject nuevoCubo = Instantiate(prefabCubo, new Vector3(2.5f - random2 / 10f, 0.3f, 0),
-				                                   Quaternion.Euler(random * 4, random * 6, random * 8))as GameObject;
+				                                   Quaternion.Euler(random * 4, random * 6, random * 8));
 				
 				nuevoCubo.GetComponent<Cube>().numeroModelo = 3;
 			}	

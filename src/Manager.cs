@@ -434,7 +434,7 @@ public class Manager : MonoBehaviour
 		nivel += 1;
 		textoNivel.text = nivel.ToString();
 
-		GameObject nuevaLogica = Instantiate(prefabGeneradorCubos) as GameObject;
+		GameObject nuevaLogica = Instantiate(prefabGeneradorCubos);
 		nuevaLogica.GetComponent<GeneradorCubos> ().numeroDeModelo = nivel - 1;
 	
 		lerpear = true;
