@@ -49,7 +49,7 @@ public class GeneradorCubos : MonoBehaviour
 		contador += Time.deltaTime;
 		contador2 += Time.deltaTime;
 
-		if (contador >= (3))
+		if (contador >= 3)
 		{
 			random = Random.Range(-15, 15);
 			
@@ -61,7 +61,7 @@ public class GeneradorCubos : MonoBehaviour
 			contador = 0;
 		}
 
-		if (contador2 >= (5))
+		if (contador2 >= 5)
 		{
 			random = Random.Range(-15, 15);
 			
@@ -79,7 +79,7 @@ public class GeneradorCubos : MonoBehaviour
 	{
 		contador += Time.deltaTime;
 		
-		if (contador >= (4)) 
+		if (contador >= 4)
 		{
 			random = Random.Range(1, 3);
 			random2 = Random.Range(1, 20);
