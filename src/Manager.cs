@@ -91,7 +91,7 @@ public class Manager : MonoBehaviour
 
 		adInfo.SetActive (false);
 		//BESTINICIAL
-		textoBestInicial.gameObject.SetActive(true);
+		textoBestInicial.SetActive(true);
 
 		//START STATS
 		startStats.SetActive (true);
@@ -301,8 +301,8 @@ public class Manager : MonoBehaviour
 			HacerSonar (3);
 
 			PlayerPrefs.SetInt("highscore", ballTap.toques);
-			textoToquesFinal.GetComponent<Text>().color = new Color(113 /255f, 203/255f, 110/255f, 255/255f);
-			textoBest.GetComponent<Text>().color = new Color(113 /255f, 203/255f, 110/255f, 255/255f);
+			textoToquesFinal.color = new Color(113 /255f, 203/255f, 110/255f, 255/255f);
+			textoBest.color = new Color(113 /255f, 203/255f, 110/255f, 255/255f);
 			textoBest.GetComponent<Animation>().Play();
 		}
 		

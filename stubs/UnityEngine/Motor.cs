@@ -67,7 +67,6 @@ namespace UnityEngine
 			Motor.escena.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return activo; } }
 		public bool activeInHierarchy { get { return activo && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
