@@ -1,15 +1,10 @@
 using UnityEngine;
-using UnityEngine.Purchasing;
 
 namespace UnityEngine.Purchasing
 {
 	[AddComponentMenu("")]
 	public class DemoInventory : MonoBehaviour
 	{
-		public DemoInventory (){
-			
-		}
-
 		public void Fulfill(string productId)
 		{
 
